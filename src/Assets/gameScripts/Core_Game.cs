@@ -120,7 +120,7 @@ public class Core_Game : MonoBehaviour {
 		if(PilihMode.isFreeMode){
 			for(int i=0;i<map.GetLength(0);i++){
 				for(int j=0;j<map.GetLength(1);j++){
-					map[i,j].GetComponent<AnimKotak>().anim3();
+					if(map[i,j]!=null) map[i,j].GetComponent<AnimKotak>().anim3();
 				}
 			}
 			mode.replayLast();
@@ -521,7 +521,7 @@ public class Core_Game : MonoBehaviour {
 	private Vector2? getOtherHole() {
 		for (int i = 0; i < map.GetLength(0); i++) {
 			for (int j = 0; j < map.GetLength(1); j++) {
-				if(map[i,j].GetComponent<Kotak>().tipe==14){
+				if(map[i,j]!=null && map[i,j].GetComponent<Kotak>().tipe==14){
 					return new Vector2{x=i,y=j};
 				}
 			}
@@ -571,7 +571,7 @@ public class Core_Game : MonoBehaviour {
 		//gantui anim putih
 		for(int i=0;i<map.GetLength(0);i++){
 			for(int j=0;j<map.GetLength(1);j++){
-				map[i,j].GetComponent<AnimKotak>().anim3();
+				if(map[i,j]!=null) map[i,j].GetComponent<AnimKotak>().anim3();
 			}
 		}
 		if(PilihMode.isFreeMode){
@@ -1203,7 +1203,7 @@ public class Core_Game : MonoBehaviour {
 		}
 		for(int i=0;i<map.GetLength(0);i++){
 			for(int j=0;j<map.GetLength(1);j++){
-				map[i,j].GetComponent<AnimKotak>().anim3();
+				if(map[i,j]!=null) map[i,j].GetComponent<AnimKotak>().anim3();
 			}
 		}
 		for(int i=0;i<disableGO.Length;i++){
