@@ -39,9 +39,10 @@ static class Game
 		Load ("InGame", 1);
 	}
 
-	/// <summary>A level typed into the Editor and played with a wind.</summary>
+	/// <summary>A level typed into the Editor and played with a wind, out of time attack.</summary>
 	public static void Editor (string level, int wind)
 	{
+		PilihMode.isFreeMode = false;
 		Load ("Editor", 0.5f);
 		PlayerPrefs.SetInt ("wind", wind);
 		Do ("type " + level);
@@ -89,6 +90,15 @@ static class Game
 		Do (gesture + " " + a.x + " " + a.y + " " + b.x + " " + b.y);
 		for (int k = 0; k < 1200 && !Core.InputEnable; k++) Host.Frame ();
 		Host.Advance (0.1f);
+	}
+
+	/// <summary>Lets a cross-fade in progress end, then plays the current track from its start.</summary>
+	public static AudioSource[] QuietBgm ()
+	{
+		AudioSource a = Find ("bgm1").GetComponent<AudioSource> (), b = Find ("bgm2").GetComponent<AudioSource> ();
+		for (int k = 0; k < 1200 && a.isPlaying && b.isPlaying; k++) Host.Frame ();
+		Sound._bgm.playBGMBiasa ();
+		return a.isPlaying ? new[] { a, b } : new[] { b, a };
 	}
 
 	public static string Text (string name) { return Find (name).GetComponent<TextMesh> ().text; }

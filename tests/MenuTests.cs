@@ -128,7 +128,7 @@ public class MenuTests
 		Assert.Null (Game.Find ("rewardAd"));
 		Game.Tap ("setting");
 		Assert.Equal (1.5f, Game.Find ("music").transform.position.y, 2);
-		AudioSource bgm = new[] { "bgm1", "bgm2" }.Select (n => Game.Find (n).GetComponent<AudioSource> ()).First (a => a.isPlaying);
+		AudioSource bgm = Game.QuietBgm ()[0];
 		AudioSource star = Sound.getAudioByID (Sound.SFX_ID.STAR);
 		foreach (int v in new[] { 0, 1 }) {
 			Game.Tap ("music");

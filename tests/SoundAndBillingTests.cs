@@ -11,9 +11,8 @@ public class SoundAndBillingTests
 	{
 		Game.Start ();
 		Sound.BGM_VOLUME = 1;
-		Sound._bgm.playBGMBiasa ();
-		AudioSource a = Game.Find ("bgm1").GetComponent<AudioSource> (), b = Game.Find ("bgm2").GetComponent<AudioSource> ();
-		AudioSource now = a.isPlaying ? a : b, next = now == a ? b : a;
+		AudioSource[] bgm = Game.QuietBgm ();
+		AudioSource now = bgm[0], next = bgm[1];
 		for (int k = 0; k < 7200 && !next.isPlaying; k++) Host.Frame ();
 		Assert.InRange (now.time, 78, 103);
 		Host.Advance (3);
@@ -39,6 +38,7 @@ public class SoundAndBillingTests
 		Game.Do ("tap 240 450");
 		Assert.Equal ("Title", Application.loadedLevelName);
 
+		PlayerPrefs.DeleteKey ("pur");
 		Game.Load ("test_purchasing", 0.2f);
 		Assert.True (Drawn ("belom"));
 		Game.Do ("tap 85 680");
