@@ -162,7 +162,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal readonly List<Transform> children = new List<Transform> ();
 		Transform parentT;
@@ -174,7 +174,6 @@ namespace UnityEngine
 		public Transform root { get { return parentT == null ? this : parentT.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild (int i) { return children[i]; }
-		public IEnumerator GetEnumerator () { return children.GetEnumerator (); }
 
 		/// <summary>Unity's old name for finding a direct child by name.</summary>
 		public Transform FindChild (string n)
@@ -235,7 +234,6 @@ namespace UnityEngine
 		{
 			position = position + (relativeTo == Space.Self ? rotation * v : v);
 		}
-		public void Translate (Vector3 v) { Translate (v, Space.Self); }
 		public void Rotate (Vector3 euler, Space relativeTo)
 		{
 			localRotation = localRotation * Quaternion.Euler (euler.x, euler.y, euler.z);
