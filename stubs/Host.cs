@@ -92,9 +92,7 @@ namespace UnityEngine
 				if (Input.up) Input.pressedOn = null;
 			}
 
-			foreach (Behaviour b in behaviours.ToArray ())
-				if (b is MonoBehaviour && b && b.started && b.enabledFlag && b.gameObject.activeInHierarchy)
-					Call (b, "Update");
+			CallRunning ("Update");
 
 			foreach (Invocation i in invokes.ToArray ()) {
 				if (!i.owner) { invokes.Remove (i); continue; }
@@ -111,12 +109,18 @@ namespace UnityEngine
 				if (b is AudioSource a && a) a.Advance (Time.deltaTime);
 
 			drawing = new List<Drawn> ();
-			foreach (Behaviour b in behaviours.ToArray ())
-				if (b is MonoBehaviour && b && b.started && b.enabledFlag && b.gameObject.activeInHierarchy)
-					Call (b, "OnGUI");
+			CallRunning ("OnGUI");
 			Gui = drawing;
 
 			EndOfFrame ();
+		}
+
+		/// <summary>Calls a method on each started, enabled script of an active object, in creation order.</summary>
+		static void CallRunning (string name)
+		{
+			foreach (Behaviour b in behaviours.ToArray ())
+				if (b is MonoBehaviour && b && b.started && b.enabledFlag && b.gameObject.activeInHierarchy)
+					Call (b, name);
 		}
 
 		static void EndOfFrame ()
