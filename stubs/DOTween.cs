@@ -9,9 +9,9 @@ namespace DG.Tweening
 {
 	public delegate void TweenCallback ();
 
-	public enum Ease { Linear, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, OutExpo, InBack, OutBack, InOutBack }
+	public enum Ease { Linear, InQuad, OutQuad, InCubic, OutCubic, InOutCubic, OutExpo, InBack, OutBack, InOutBack }
 
-	public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+	public enum RotateMode { Fast }
 
 	public abstract class Tween
 	{
@@ -149,7 +149,6 @@ namespace DG.Tweening
 			case Ease.Linear: return t;
 			case Ease.InQuad: return t * t;
 			case Ease.OutQuad: return -t * (t - 2);
-			case Ease.InOutQuad: return t < 0.5f ? 2 * t * t : -1 + (4 - 2 * t) * t;
 			case Ease.InCubic: return t * t * t;
 			case Ease.OutCubic: t -= 1; return t * t * t + 1;
 			case Ease.InOutCubic: return t < 0.5f ? 4 * t * t * t : (t - 1) * (2 * t - 2) * (2 * t - 2) + 1;

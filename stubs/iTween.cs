@@ -7,7 +7,7 @@ using UnityEngine;
 
 public class iTween
 {
-	public enum EaseType { easeInQuad, easeOutQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic, easeOutExpo, easeInBack, easeOutBack, easeInOutBack, linear }
+	public enum EaseType { easeOutQuad, easeInCubic, easeOutCubic, easeInOutCubic, easeOutExpo, easeInBack }
 
 	public static Hashtable Hash (params object[] args)
 	{
@@ -25,7 +25,7 @@ public class iTween
 	{
 		object e = h["EaseType"] ?? EaseType.easeOutExpo;
 		var type = e as EaseType? ?? (EaseType)Enum.Parse (typeof (EaseType), e.ToString ());
-		Ease ease = type == EaseType.linear ? Ease.Linear : (Ease)Enum.Parse (typeof (Ease), type.ToString ().Substring (4));
+		var ease = (Ease)Enum.Parse (typeof (Ease), type.ToString ().Substring (4));
 		Tweener t = new Tweener (target.transform, Get (h, "time", 1), begin).SetEase (ease);
 		DOTween.Sequence ().Insert (Get (h, "delay", 0), t);
 	}
