@@ -4,11 +4,12 @@ using DG.Tweening;
 public class AnimKotak : MonoBehaviour {
 
 	public Sequence currSeq;
+	private Vector3 size; // ukuran diam kotak
 
 	// kotak muncul di level baru, satu per satu dari pojok kiri atas
 	public void awal1(){
 		gameObject.SetActive(true);
-		Vector3 size=transform.localScale;
+		size=transform.localScale;
 		Kotak k=GetComponent<Kotak>();
 		transform.localScale=new Vector3(0.0f,0.0f,size.z);
 		DOTween.Sequence().Insert(0.3f+(k.indexI+k.indexJ)*0.05f,transform.DOScale(size,0.4f).SetEase(Ease.OutBack));
@@ -17,14 +18,13 @@ public class AnimKotak : MonoBehaviour {
 	// kotak muncul saat main lagi
 	public void awal2(){
 		gameObject.SetActive(true);
-		Vector3 size=transform.localScale;
+		size=transform.localScale;
 		transform.localScale=size*0.8f;
 		transform.DOScale(size,0.2f).SetEase(Ease.OutQuad);
 	}
 
 	// aliran sampai di kotak ini
 	public void anim1(){
-		Vector3 size=transform.localScale;
 		currSeq=DOTween.Sequence()
 			.Insert(0.0f,transform.DOScale(size*0.85f,0.1f).SetEase(Ease.OutQuad))
 			.Insert(0.1f,transform.DOScale(size,0.15f).SetEase(Ease.OutBack));

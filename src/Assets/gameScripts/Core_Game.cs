@@ -221,8 +221,8 @@ public class Core_Game : MonoBehaviour {
 						kotakSelected.transform.GetChild(2).GetComponent<SpriteRenderer>().color=new Color(1.0f,1.0f,1.0f,0.9f);
 					}
 				}else{
-					Kotak aj=map[kotakSelected.GetComponent<Kotak>().indexI+(int)indexAddition.x,kotakSelected.GetComponent<Kotak>().indexJ+(int)indexAddition.y].GetComponent<Kotak>();
-					int aaa=aj.tipe;
+					GameObject aj=map[kotakSelected.GetComponent<Kotak>().indexI+(int)indexAddition.x,kotakSelected.GetComponent<Kotak>().indexJ+(int)indexAddition.y];
+					int aaa=aj!=null?aj.GetComponent<Kotak>().tipe:-1;
 					
 					if((aaa>0 && aaa<4 )|| aaa==-1){
 						if(kotakOvered!=null){
