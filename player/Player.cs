@@ -112,7 +112,7 @@ public static class Player
 			s.AppendLine (string.Format (CultureInfo.InvariantCulture, "  gui {0} \"{1}\" at ({2}, {3}) {4}x{5}", d.button ? "button" : "label", d.text.Replace ("\n", " "), d.rect.x, d.rect.y, d.rect.width, d.rect.height));
 		foreach (GameObject o in Host.Objects) {
 			AudioSource a = o.GetComponent<AudioSource> ();
-			if (a != null && a.isPlaying) s.AppendLine ("  playing " + a.clip.name + " (" + o.name + ")");
+			if (a != null && a.isPlaying) s.AppendLine ("  playing " + a.clip.name + " (" + o.name + ") volume " + a.volume.ToString ("0.##", CultureInfo.InvariantCulture));
 		}
 		Core_Game core = cam ? cam.GetComponent<Core_Game> () : null;
 		var map = core == null ? null : (GameObject[,])typeof (Core_Game).GetField ("map", BindingFlags.Instance | BindingFlags.NonPublic).GetValue (core);
