@@ -18,7 +18,11 @@ public static class Player
 			if (line.Trim ().Length == 0) continue;
 			Console.WriteLine ("> " + line);
 			if (line.Trim () == "quit") break;
-			Do (line);
+			try {
+				Do (line);
+			} catch (Exception e) {
+				Console.WriteLine ("bad command: " + e.Message);
+			}
 		}
 	}
 

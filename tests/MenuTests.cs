@@ -18,8 +18,11 @@ public class MenuTests
 		Game.Start ();
 		Assert.Equal ("Splash", Game.FirstScene);
 		Assert.Equal ("Title", Game.SceneAfterSplash);
+		Game.Load ("Splash", 1);
+		Assert.Single (Host.Objects, o => o.name == "SFX");
 		Game.Load ("Title", 1);
 		Assert.NotNull (Game.Find ("tapContr"));
+		Assert.True (RandomBG.curr);
 		Game.Do ("tap 240 400");
 		Host.Advance (1.5f);
 		Assert.Equal ("PilihPack", Application.loadedLevelName);

@@ -61,5 +61,7 @@ public class SoundAndBillingTests
 		Assert.True (b.isPlaying);
 		Assert.InRange (a.volume, 0.4f, 0.8f);
 		Assert.Equal (1, a.volume + b.volume, 3);
+		Host.Advance (20);
+		Assert.True (a.isPlaying);
 	}
 }

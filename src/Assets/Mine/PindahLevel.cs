@@ -88,7 +88,7 @@ public class PindahLevel : MonoBehaviour
             if (data == Swapping.TipeSwap.left)
             {
                 print("seseaq-" + GameObject.Find("wallCollider").GetComponent<Collider2D>().enabled);
-                if (idCenter < bagian.Length - 1)
+                if (idCenter < bagian.Length - 1 && next.GetComponent<Collider2D>().enabled)
                 {
                     doNext();
                 }

@@ -12,8 +12,8 @@ public class RandomBG : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		curr=this;
 		if(GameObject.Find("backgroundC")==null){
+			curr=this;
 			DontDestroyOnLoad(gameObject);
 			name = "backgroundC";
 

@@ -77,13 +77,13 @@ public class LevelAnim : MonoBehaviour {
 				children2.FindChild("kupat").Translate(new Vector3(0f, 4f, 0f), Space.Self);
 				Vector3 v4 = children2.FindChild("kupat").position;
 				children2.FindChild("kupat").position = v3;
-				sq.Insert(0.025f* (i*children.childCount), children2.FindChild("kupat").DOLocalMoveX(4f, 1f).SetEase(Ease.InBack));
+				sq.Insert(0.025f* (i*children.childCount+j), children2.FindChild("kupat").DOLocalMoveX(4f, 1f).SetEase(Ease.InBack));
 				
 				v3 = children2.FindChild("text").position;
 				children2.FindChild("text").Translate(new Vector3(4f, 0f, 0f), Space.Self);
 				v4 = children2.FindChild("text").position;
 				children2.FindChild("text").position = v3;
-				sq.Insert(0.025f* (i*children.childCount) + 0.025f, children2.FindChild("text").DOMove(v4, 1f).SetEase(Ease.InBack));
+				sq.Insert(0.025f* (i*children.childCount+j) + 0.025f, children2.FindChild("text").DOMove(v4, 1f).SetEase(Ease.InBack));
 			}
 		}
 		

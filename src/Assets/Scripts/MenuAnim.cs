@@ -57,7 +57,7 @@ public class MenuAnim : MonoBehaviour {
 
     public void BukaShop()
     {
-        Init.wallCollider.enabled = false;
+        Init.wallCollider.enabled = true;
 		Shop.SetActive(false);
 		Shop.SetActive(true);
         Shop.transform.DOMove(new Vector3(0, 0, Shop.transform.position.z), 0.5f).OnComplete(unable);
@@ -65,7 +65,7 @@ public class MenuAnim : MonoBehaviour {
 
     public void TutupShop()
     {
-        Init.wallCollider.enabled = false;
+        Init.wallCollider.enabled = true;
 		Shop.transform.DOMove(new Vector3(-6, 6, Shop.transform.position.z), 0.5f).OnComplete(unable);
     }
 

@@ -20,6 +20,7 @@ public class Nav : MonoBehaviour {
 
 		if (scene == "close") {
 			Application.Quit ();
+			return;
 		}
 
 		if (scene == "pilihGameMode") {

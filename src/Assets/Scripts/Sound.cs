@@ -80,6 +80,8 @@ public class Sound : MonoBehaviour
 				audioBGM [0].volume = BGM_VOLUME * maxSound;
 			} else
 				Destroy (gameObject);
+		} else if (_sfx.ContainsKey (idSFX)) {
+			Destroy (transform.parent.gameObject);
 		} else {
 			maxSound = GetComponent<AudioSource> ().volume;
 			DontDestroyOnLoad (transform.parent.gameObject);

@@ -27,7 +27,7 @@ public class testmb : MonoBehaviour
 
 	void Update ()
 	{
-		float sisa = clip [currentClip].length - source [currentSource].time;
+		float sisa = source [currentSource].isPlaying ? clip [currentClip].length - source [currentSource].time : 0;
 		print (sisa);
 		if (sisa < 5) {
 			print ("se");

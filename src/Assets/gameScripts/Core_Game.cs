@@ -599,7 +599,7 @@ public class Core_Game : MonoBehaviour {
 			string[] splitMapMap=split.Split('-');
 			for(int j=0;j<retVal.GetLength(1);j++){
 				retVal[i,j]=int.Parse(splitMapMap[j]);
-				if(retVal[i,j]>4){
+				if(retVal[i,j]>4 && retVal[i,j]<8){
 					getStar=false;
 				}
 			}
@@ -1170,7 +1170,6 @@ public class Core_Game : MonoBehaviour {
 				i=0;
 				audioX=Sound.getAudioByID(Sound.SFX_ID.FLOW4);
 			}else{
-				i++;
 				if(i==0){
 					audioX=Sound.getAudioByID(Sound.SFX_ID.FLOW1);
 				}else if(i==1){
@@ -1180,6 +1179,7 @@ public class Core_Game : MonoBehaviour {
 				}else{
 					audioX=Sound.getAudioByID(Sound.SFX_ID.FLOW4);
 				}
+				i++;
 			}
 			audioX.clip=audio_release[Random.Range(0,audio_release.Length)];
 			if(!pauseTut){

@@ -48,6 +48,7 @@ public class Title : MonoBehaviour
 	void Update ()
 	{
 		if (Input.GetMouseButtonUp (0) && isReady) {
+			isReady = false;
 			Sound.getAudioByID (Sound.SFX_ID.TRANS1).Play ();
 			Init.wallCollider.enabled = true;
 			transform.FindChild ("5").DOMove (new Vector3 (0, 0, transform.FindChild ("5").position.z), 0.2f)
@@ -78,7 +79,7 @@ public class Title : MonoBehaviour
 			}
 			yield return null;
 		}
-		if (ping.time < 1000) {
+		if (ping.time >= 0 && ping.time < 1000) {
 			isReady = false;
 			StartCoroutine (connectGoogle ());
 		} else {
