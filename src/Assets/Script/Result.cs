@@ -72,7 +72,7 @@ public class Result : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(Input.GetMouseButtonDown(0)){
-			Collider2D hit = Physics2D.OverlapPoint((Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition));
+			Collider2D hit = Physics2D.OverlapPoint(Camera.main.ScreenToWorldPoint(Input.mousePosition));
 			if(hit!=null){
 				if ( hit.name == "menu") {
 					Sound.getAudioByID(Sound.SFX_ID.BACK).Play();

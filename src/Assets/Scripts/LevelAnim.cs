@@ -66,8 +66,8 @@ public class LevelAnim : MonoBehaviour {
 		Invoke ("playTutup", 1f);
 		Sequence sq = DOTween.Sequence();
 		int bagianke = GameObject.Find ("menu").GetComponent<PindahLevel> ().idCenter;
-		for(int i = 0, bagianke2 = bagianke; i < bagian[bagianke2].transform.childCount; i++){
-			Transform children = bagian[bagianke2].transform.GetChild(i);
+		for(int i = 0; i < bagian[bagianke].transform.childCount; i++){
+			Transform children = bagian[bagianke].transform.GetChild(i);
 			for(int j = 0; j < children.childCount; j++){
 				Transform children2 = children.GetChild(j);
 

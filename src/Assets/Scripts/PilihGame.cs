@@ -57,8 +57,7 @@ public class PilihGame : MonoBehaviour {
     {
 		
         Vector3 rot;
-        Quaternion rotQ1 = transform.GetChild(1).rotation;
-        rot = rotQ1.eulerAngles;
+        rot = transform.GetChild(1).rotation.eulerAngles;
 		rot.z = 0;
 		base.transform.GetChild(0).eulerAngles = rot;
         transform.GetChild(1).eulerAngles = rot;

@@ -293,10 +293,8 @@ public class Core_Game : MonoBehaviour {
 					component.transform.GetChild(0).gameObject.SetActive(false);//core
 					int aj=component.tipe;
 					if(aj==7 || aj==8){
-						SpriteRenderer sprite=component.transform.GetChild(3).GetComponent<SpriteRenderer>();
-						Color abu=selectedColor;
-						component.transform.GetChild(4).GetComponent<SpriteRenderer>().color=abu;
-						sprite.color=abu;
+						component.transform.GetChild(4).GetComponent<SpriteRenderer>().color=selectedColor;
+						component.transform.GetChild(3).GetComponent<SpriteRenderer>().color=selectedColor;
 					}else if(aj==9){
 						component.transform.GetChild(5).GetComponent<SpriteRenderer>().color=selectedColor;
 						
@@ -612,7 +610,7 @@ public class Core_Game : MonoBehaviour {
 	// jadi geser kanan kiri atas bawah sebanyak size kotak/2
 	private void GenerateKotak(int[,] intMap){
 		Vector3 size=new Vector3();
-		size.x=size.y=((float)intMap.GetLength(0))>((float)intMap.GetLength(1))?(10.0f/((float)intMap.GetLength(0))):(10.0f/((float)intMap.GetLength(1)));
+		size.x=size.y=intMap.GetLength(0)>intMap.GetLength(1)?(10.0f/intMap.GetLength(0)):(10.0f/intMap.GetLength(1));
 		size.z=1.0f;
 		map=new GameObject[intMap.GetLength(0),intMap.GetLength(1)];
 		for(int i=0;i<intMap.GetLength(0);i++){
@@ -622,8 +620,8 @@ public class Core_Game : MonoBehaviour {
 					continue;
 				}
 				Vector3 pos=new Vector3();
-				pos.x=-(size.x*1.02f*0.32f*((((float)intMap.GetLength(0))-1.0f)/2.0f))+(size.x*1.02f*0.32f*j);
-				pos.y=(size.y*1.02f*0.32f*((((float)intMap.GetLength(1))-1.0f)/2.0f))-(size.y*1.02f*0.32f*i);
+				pos.x=-(size.x*1.02f*0.32f*((intMap.GetLength(0)-1.0f)/2.0f))+(size.x*1.02f*0.32f*j);
+				pos.y=(size.y*1.02f*0.32f*((intMap.GetLength(1)-1.0f)/2.0f))-(size.y*1.02f*0.32f*i);
 				pos.z=-i*0.01f;
 				GameObject clone=Instantiate(kotakPrefabs,pos,Quaternion.identity) as GameObject;
 				clone.SetActive(false);
