@@ -42,7 +42,7 @@ public class Core_Game : MonoBehaviour {
 	[SerializeField] private GameObject[] kotakTutup;
 	[SerializeField] private GameObject[] disableGO;
 	private int totFlow;
-	public void PlayMode(string x,int wind){
+	public void PlayMode(string levelCode,int wind){
 		if(!enabled){
 			return;
 		}
@@ -90,7 +90,7 @@ public class Core_Game : MonoBehaviour {
 		getStar=true;
 		enabled=true;
 		InputEnable=true;
-		GenerateKotak(initMap(x));
+		GenerateKotak(initMap(levelCode));
 		this.wind=wind;
 		Sound.getAudioByID(Sound.SFX_ID.BACK).Play();
 		if(PilihMode.isFreeMode){
@@ -159,21 +159,21 @@ public class Core_Game : MonoBehaviour {
 
 		//nge handle input
 		if(Input.GetMouseButtonDown(0) && !result.activeSelf){
-			Collider2D x=Physics2D.OverlapPoint(Camera.main.ScreenToWorldPoint(Input.mousePosition));
-			if(x!=null){
-				if(x.name=="replay"){				
+			Collider2D hit=Physics2D.OverlapPoint(Camera.main.ScreenToWorldPoint(Input.mousePosition));
+			if(hit!=null){
+				if(hit.name=="replay"){				
 					timecounting=false;
 					
 					Sound.getAudioByID(Sound.SFX_ID.NEXT).Play();
 					
-					DOTween.Sequence().Insert(0.0f,x.transform.DOScale(0.2f,0.15f).SetEase(Ease.InCubic)).Insert(0.2f,x.transform.DOScale(0.4f,0.15f).SetEase(Ease.OutCubic)).OnComplete(replay);
+					DOTween.Sequence().Insert(0.0f,hit.transform.DOScale(0.2f,0.15f).SetEase(Ease.InCubic)).Insert(0.2f,hit.transform.DOScale(0.4f,0.15f).SetEase(Ease.OutCubic)).OnComplete(replay);
 					Init.wallCollider.enabled=true;
-				}else if(x.name=="menu"){
+				}else if(hit.name=="menu"){
 					timecounting=false;
 					
 					Sound.getAudioByID(Sound.SFX_ID.BACK).Play();
 					
-					DOTween.Sequence().Insert(0.0f,x.transform.DOScale(0.2f,0.15f).SetEase(Ease.InCubic)).Insert(0.2f,x.transform.DOScale(0.4f,0.15f).SetEase(Ease.OutCubic)).OnComplete(animTutup);
+					DOTween.Sequence().Insert(0.0f,hit.transform.DOScale(0.2f,0.15f).SetEase(Ease.InCubic)).Insert(0.2f,hit.transform.DOScale(0.4f,0.15f).SetEase(Ease.OutCubic)).OnComplete(animTutup);
 					Init.wallCollider.enabled=true;
 					if(PilihMode.isFreeMode){
 						Sound._bgm.playBGMBiasa();
@@ -221,10 +221,10 @@ public class Core_Game : MonoBehaviour {
 						kotakSelected.transform.GetChild(2).GetComponent<SpriteRenderer>().color=new Color(1.0f,1.0f,1.0f,0.9f);
 					}
 				}else{
-					GameObject aj=map[kotakSelected.GetComponent<Kotak>().indexI+(int)indexAddition.x,kotakSelected.GetComponent<Kotak>().indexJ+(int)indexAddition.y];
-					int aaa=aj!=null?aj.GetComponent<Kotak>().tipe:-1;
+					GameObject kotakTujuan=map[kotakSelected.GetComponent<Kotak>().indexI+(int)indexAddition.x,kotakSelected.GetComponent<Kotak>().indexJ+(int)indexAddition.y];
+					int tipeTujuan=kotakTujuan!=null?kotakTujuan.GetComponent<Kotak>().tipe:-1;
 					
-					if((aaa>0 && aaa<4 )|| aaa==-1){
+					if((tipeTujuan>0 && tipeTujuan<4 )|| tipeTujuan==-1){
 						if(kotakOvered!=null){
 							kotakOvered.transform.GetChild(2).GetComponent<SpriteRenderer>().color=new Color(1.0f,1.0f,1.0f,0.9f);
 						}
@@ -291,11 +291,11 @@ public class Core_Game : MonoBehaviour {
 						component.transform.GetChild(1).gameObject.SetActive(false);
 					}
 					component.transform.GetChild(0).gameObject.SetActive(false);//core
-					int aj=component.tipe;
-					if(aj==7 || aj==8){
+					int tipeKotak=component.tipe;
+					if(tipeKotak==7 || tipeKotak==8){
 						component.transform.GetChild(4).GetComponent<SpriteRenderer>().color=selectedColor;
 						component.transform.GetChild(3).GetComponent<SpriteRenderer>().color=selectedColor;
-					}else if(aj==9){
+					}else if(tipeKotak==9){
 						component.transform.GetChild(5).GetComponent<SpriteRenderer>().color=selectedColor;
 						
 						if(indexAddition.x==1){
@@ -306,7 +306,7 @@ public class Core_Game : MonoBehaviour {
 							indexAddition.x=-1;
 							indexAddition.y=0;
 						}
-					}else if(aj==10){
+					}else if(tipeKotak==10){
 						component.transform.GetChild(6).GetComponent<SpriteRenderer>().color=selectedColor;
 						
 						if(indexAddition.x==-1){
@@ -316,7 +316,7 @@ public class Core_Game : MonoBehaviour {
 							indexAddition.x=1;
 							indexAddition.y=0;
 						}
-					}else if(aj==11){
+					}else if(tipeKotak==11){
 						component.transform.GetChild(2).GetComponent<SpriteRenderer>().color=new Color(1.0f,1.0f,1.0f,0.9f);
 						if(indexAddition.x==-1){
 							// atas
@@ -340,19 +340,19 @@ public class Core_Game : MonoBehaviour {
 					}
 					
 					//kotakOvered g dipake
-					if(aj==11){
+					if(tipeKotak==11){
 						component.lewat++;
 						if(component.lewat==2){
 							component.tipe=-1;
 						}
 					}else{
 						// warna dan tipe kotak
-						if (aj==13){
+						if (tipeKotak==13){
 							component.transform.GetChild(9).GetComponent<SpriteRenderer>().color=selectedColor;
-						}else if(aj<7 || aj>11){
+						}else if(tipeKotak<7 || tipeKotak>11){
 							component.transform.GetChild(2).GetComponent<SpriteRenderer>().color=selectedColor;
 						}
-						if(aj!=13){
+						if(tipeKotak!=13){
 							component.tipe=-1;
 						}
 					}
@@ -399,7 +399,7 @@ public class Core_Game : MonoBehaviour {
 					}
 					
 					Vector2 tempIndex= new Vector2();
-					if (aj==14){ //lompat hole
+					if (tipeKotak==14){ //lompat hole
 						Vector2? hole=getOtherHole();
 						if(hole.HasValue){
 							tempIndex=hole.Value;
@@ -430,7 +430,7 @@ public class Core_Game : MonoBehaviour {
 								 || (kotakNow.tipe==10 && (indexAddition.y==-1.0f || indexAddition.x == 1.0f)) // abu-abu panah atas kiri
 				 				 ){ //10 abu2 panah atas kiri, 9 abu2 panah atas kanan, 8 abu2 statik horizontal, 7 abu2 statik vertikal
 								// tipe kotak statik
-							if(aj<7 || aj>11){
+							if(tipeKotak<7 || tipeKotak>11){
 								ubahHaluan(); // belok
 							}
 							tempIndex=new Vector2();
@@ -471,7 +471,7 @@ public class Core_Game : MonoBehaviour {
 							currIndex=tempIndex;
 						}
 					}else{
-						if(aj<7 || aj>11){
+						if(tipeKotak<7 || tipeKotak>11){
 							ubahHaluan();//belok
 						}
 						tempIndex=new Vector2();
