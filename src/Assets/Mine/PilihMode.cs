@@ -82,9 +82,9 @@ public class PilihMode : MonoBehaviour
         if (isFreeMode)
         {
             core.lvl++;
-            int[] quit = Init.getBoughtList();
-            int p = (core.lvl % 10) > 5 ? Random.Range(0, quit.Length) : 0;
-            XmlNode d = Init.node.SelectNodes("pack")[quit[p]];
+            int[] boughtList = Init.getBoughtList();
+            int p = (core.lvl % 10) > 5 ? Random.Range(0, boughtList.Length) : 0;
+            XmlNode d = Init.node.SelectNodes("pack")[boughtList[p]];
             XmlNodeList list = d.SelectNodes("level");
             if (listBelum.Count == 0)
             {
@@ -104,7 +104,7 @@ public class PilihMode : MonoBehaviour
             lastLevelCode = list[realRand].InnerText;
 
             core.time_TIME_RUSH = 10 * (lvlCount + 1);
-            textPack.text = packName[quit[p]].ToUpper();
+            textPack.text = packName[boughtList[p]].ToUpper();
             core.PlayMode(lastLevelCode, int.Parse(d.SelectSingleNode("wind").InnerText));
         }
         else
