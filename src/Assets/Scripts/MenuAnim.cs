@@ -42,10 +42,10 @@ public class MenuAnim : MonoBehaviour {
             for (int i = 0; i < diagonal.Length; i++)
             {
                 
-                Vector3 pos = diagonal[i].transform.localScale;
-                pos.x = 7f;
-                diagonal[i].transform.localScale = pos;
-                seq.Insert(i * .15f, diagonal[i].transform.DOScale(new Vector3(0f, pos.y, pos.z), .65f).SetEase(Ease.OutQuad));
+                Vector3 scale = diagonal[i].transform.localScale;
+                scale.x = 7f;
+                diagonal[i].transform.localScale = scale;
+                seq.Insert(i * .15f, diagonal[i].transform.DOScale(new Vector3(0f, scale.y, scale.z), .65f).SetEase(Ease.OutQuad));
             }
             Invoke("animBukaPilihGameMode", .3f);
         }
@@ -108,9 +108,9 @@ public class MenuAnim : MonoBehaviour {
 			pack[i].transform.FindChild("kupat").localScale = new Vector3(0,0,scale.z);
 			sq.Insert(.1f*i, pack[i].transform.FindChild("kupat").DOScale(scale,.3f).SetEase(Ease.OutQuad));
 
-			Vector3 pos = pack[i].transform.FindChild("kupat").rotation.eulerAngles;
-			pos.z = 0;
-			sq.Insert(.1f*i,pack[i].transform.FindChild("kupat").DORotate(pos,.4f,RotateMode.Fast).SetEase(Ease.OutQuad));
+			Vector3 rot = pack[i].transform.FindChild("kupat").rotation.eulerAngles;
+			rot.z = 0;
+			sq.Insert(.1f*i,pack[i].transform.FindChild("kupat").DORotate(rot,.4f,RotateMode.Fast).SetEase(Ease.OutQuad));
 
 			Vector3 posisi = pack[i].transform.FindChild("text").position;
 			pack[i].transform.FindChild("text").Translate(new Vector3(-3f,0,0),Space.Self);
@@ -141,9 +141,9 @@ public class MenuAnim : MonoBehaviour {
 			Vector3 scale = pack[i].transform.FindChild("kupat").localScale;
 			sq.Insert(.4f, pack[i].transform.FindChild("kupat").DOScale(new Vector3(0,0,scale.z),.3f).SetEase(Ease.InBack));
 			
-			Vector3 pos = pack[i].transform.FindChild("kupat").rotation.eulerAngles;
-			pos.z = 90;
-			sq.Insert(.25f,pack[i].transform.FindChild("kupat").DORotate(pos,.4f,RotateMode.Fast).SetEase(Ease.InBack));
+			Vector3 rot = pack[i].transform.FindChild("kupat").rotation.eulerAngles;
+			rot.z = 90;
+			sq.Insert(.25f,pack[i].transform.FindChild("kupat").DORotate(rot,.4f,RotateMode.Fast).SetEase(Ease.InBack));
 
 
 			Vector3 posisi = pack[i].transform.FindChild("text").position;
@@ -168,8 +168,8 @@ public class MenuAnim : MonoBehaviour {
 		for (int i = 0; i < diagonal.Length; i++)
 		{
 			
-			Vector3 pos = diagonal[i].transform.localScale;
-			sq.Insert(.8f+ i * .15f, diagonal[i].transform.DOScale(new Vector3(7f, pos.y, pos.z), .65f).SetEase(Ease.InQuad));
+			Vector3 scale = diagonal[i].transform.localScale;
+			sq.Insert(.8f+ i * .15f, diagonal[i].transform.DOScale(new Vector3(7f, scale.y, scale.z), .65f).SetEase(Ease.InQuad));
 		}
 	}
 
@@ -180,8 +180,8 @@ public class MenuAnim : MonoBehaviour {
 		for (int i = 0; i < diagonal.Length; i++)
 		{
 			
-			Vector3 pos = diagonal[i].transform.localScale;
-			sq.Insert(.3f+ i * .15f, diagonal[i].transform.DOScale(new Vector3(7f, pos.y, pos.z), .65f).SetEase(Ease.InQuad));
+			Vector3 scale = diagonal[i].transform.localScale;
+			sq.Insert(.3f+ i * .15f, diagonal[i].transform.DOScale(new Vector3(7f, scale.y, scale.z), .65f).SetEase(Ease.InQuad));
 		}
 	}
 	public void backGameMode(){
@@ -194,9 +194,9 @@ public class MenuAnim : MonoBehaviour {
 			Vector3 scale = pack[i].transform.FindChild("kupat").localScale;
 			sq.Insert(.4f, pack[i].transform.FindChild("kupat").DOScale(new Vector3(0,0,scale.z),.3f).SetEase(Ease.InBack));
 			
-			Vector3 pos = pack[i].transform.FindChild("kupat").rotation.eulerAngles;
-			pos.z +=90;
-			sq.Insert(.25f,pack[i].transform.FindChild("kupat").DORotate(pos,.4f,RotateMode.Fast).SetEase(Ease.InBack));
+			Vector3 rot = pack[i].transform.FindChild("kupat").rotation.eulerAngles;
+			rot.z +=90;
+			sq.Insert(.25f,pack[i].transform.FindChild("kupat").DORotate(rot,.4f,RotateMode.Fast).SetEase(Ease.InBack));
 			
 
 			Vector3 posisi = pack[i].transform.FindChild("text").position;
@@ -231,9 +231,9 @@ public class MenuAnim : MonoBehaviour {
 			pack[i].transform.FindChild("kupat").localScale = new Vector3(0,0,scale.z);			
 			sq.Insert(.1f*i+.5f, pack[i].transform.FindChild("kupat").DOScale(scale,.3f).SetEase(Ease.OutQuad));
 			
-			Vector3 pos = pack[i].transform.FindChild("kupat").rotation.eulerAngles;
-			pos.z +=90;
-			sq.Insert(.1f*i+.5f,pack[i].transform.FindChild("kupat").DORotate(pos,.4f,RotateMode.Fast).SetEase(Ease.OutQuad));
+			Vector3 rot = pack[i].transform.FindChild("kupat").rotation.eulerAngles;
+			rot.z +=90;
+			sq.Insert(.1f*i+.5f,pack[i].transform.FindChild("kupat").DORotate(rot,.4f,RotateMode.Fast).SetEase(Ease.OutQuad));
 			
 			Vector3 posisi = pack[i].transform.FindChild("text").position;
 			pack[i].transform.FindChild("text").Translate(new Vector3(-3f,0,0),Space.Self);
@@ -251,10 +251,10 @@ public class MenuAnim : MonoBehaviour {
 		for (int i = 0; i < diagonal.Length; i++)
 		{
 			
-			Vector3 pos = diagonal[i].transform.localScale;
-			pos.x = 7f;
-			diagonal[i].transform.localScale = pos;
-			sq.Insert(i * .15f, diagonal[i].transform.DOScale(new Vector3(0f, pos.y, pos.z), .65f).SetEase(Ease.OutQuad));
+			Vector3 scale = diagonal[i].transform.localScale;
+			scale.x = 7f;
+			diagonal[i].transform.localScale = scale;
+			sq.Insert(i * .15f, diagonal[i].transform.DOScale(new Vector3(0f, scale.y, scale.z), .65f).SetEase(Ease.OutQuad));
 		}
 		
 		Invoke("unable", .1f*(pack.Length-1) + 1);
